@@ -1,0 +1,53 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Slides the settings panel in and out and loads the saved values into its sliders.
+/// </summary>
+public class ShowHideList : MonoBehaviour {
+    public Slider[] sliders;
+    public Text text;
+    bool hidden = true;
+    private Vector3 startPos;
+
+    // Use this for initialization
+    void Start () {
+        // Missing keys read as 0 here, not the defaults used by the background, and assigning a
+        // value can fire the sliders' change events.
+        sliders[0].value = PlayerPrefs.GetFloat("Repeat");
+        sliders[1].value = PlayerPrefs.GetFloat("SlidingSpeedX");
+        sliders[2].value = PlayerPrefs.GetFloat("SlidingSpeedY");
+        // Slider order must be repeat, speed X, speed Y, background.
+        sliders[3].value = PlayerPrefs.GetInt("BackgroundNumber");
+        if (text == null)
+        {
+            text = GetComponentInChildren<Text>();
+        }
+        startPos = transform.localPosition;
+    }
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+    public void ShowHide()
+    {
+        if (hidden)
+        {
+
+            // Moves the panel 375 units left from its current position; hiding restores the
+            // recorded start position.
+            transform.localPosition = new Vector3(transform.localPosition.x - 375, transform.localPosition.y);
+            text.text = ">>";
+            hidden = false;
+        }
+        else
+        {
+            transform.localPosition = startPos;
+            text.text = "<<";
+            hidden = true;
+        }
+    }
+
+    
+}
