@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// Tiles a sprite texture across a RawImage and scrolls it by shifting the UV rect; all settings
 /// persist in PlayerPrefs.
 /// </summary>
-public class FlowSlideFuckall : MonoBehaviour {
+public class SlidingSpriteBackground : MonoBehaviour {
     public Sprite[] backgrounds;
     public RawImage backgroundRenderer;
     public float repeat = 3;
