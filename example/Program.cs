@@ -137,7 +137,7 @@ public static class Game
             if (raw != null && raw.enabled)
                 s.AppendLine("  " + go.name + " shows " + raw.texture.name + " uv " + raw.uvRect);
             if (image != null && image.enabled && image.sprite != null && go.GetComponent<Selectable>() == null && t.parent.GetComponent<Selectable>() == null)
-                s.AppendLine("  image " + go.name + " at " + t.localPosition + Turn(t));
+                s.AppendLine("  image " + go.name + " at " + t.localPosition + Turn(t) + (image.color.Equals(Color.white) ? "" : " " + image.color));
             if (sprite != null && sprite.enabled && sprite.sprite != null)
                 s.AppendLine("sprite " + go.name + " (" + sprite.sprite.name + ") at " + t.position + Turn(t)
                     + (t.lossyScale.x != 1f ? " size " + t.lossyScale.x.ToString("0.00", CultureInfo.InvariantCulture) : ""));

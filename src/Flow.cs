@@ -72,20 +72,19 @@ public class Flow : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        // Offsets are rebuilt only when the resolution changes; here the start sizes are
-        // multiplied directly without the repeat division that Start applies.
+        // Offsets are rebuilt only when the resolution changes, as Start builds them.
         if (res.height != Screen.currentResolution.height || res.width != Screen.currentResolution.width)
         {
             offsetScaleX = offsetScaleStartX / menuSliding.repeat;
             offsetScaleY = offsetScaleStartY / menuSliding.repeat; 
             if ((Screen.currentResolution.height / Screen.currentResolution.width) > 1)
             {
-                offsetScaleY = offsetScaleStartY * Screen.currentResolution.height / Screen.currentResolution.width;
+                offsetScaleY = offsetScaleY * Screen.currentResolution.height / Screen.currentResolution.width;
 
             }
             else
             {
-                offsetScaleX =offsetScaleStartX * Screen.currentResolution.height / Screen.currentResolution.width;
+                offsetScaleX =offsetScaleX * Screen.currentResolution.height / Screen.currentResolution.width;
             }
         res = Screen.currentResolution;
         }

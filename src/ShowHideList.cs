@@ -12,11 +12,11 @@ public class ShowHideList : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        // Missing keys read as 0 here, not the defaults used by the background, and assigning a
-        // value can fire the sliders' change events.
-        sliders[0].value = PlayerPrefs.GetFloat("Repeat");
-        sliders[1].value = PlayerPrefs.GetFloat("SlidingSpeedX");
-        sliders[2].value = PlayerPrefs.GetFloat("SlidingSpeedY");
+        // Missing keys read as the defaults used by the background, and assigning a value can
+        // fire the sliders' change events.
+        sliders[0].value = PlayerPrefs.GetFloat("Repeat", 3f);
+        sliders[1].value = PlayerPrefs.GetFloat("SlidingSpeedX", 0.05f);
+        sliders[2].value = PlayerPrefs.GetFloat("SlidingSpeedY", -0.05f);
         // Slider order must be repeat, speed X, speed Y, background.
         sliders[3].value = PlayerPrefs.GetInt("BackgroundNumber");
         if (text == null)

@@ -109,9 +109,8 @@ public class SlidingSpriteBackground : MonoBehaviour {
     }
     public void SetBackground(Slider num)
     {
-        // Only the texture is swapped; tile counts still use the sprite picked at Start until the
-        // next restart.
-        backgroundRenderer.texture = (Texture)backgrounds[(int)num.value].texture;
+        useThis = backgrounds[(int)num.value];
+        backgroundRenderer.texture = (Texture)useThis.texture;
         PlayerPrefs.SetInt("BackgroundNumber", (int)num.value);
     }
 }
