@@ -47,7 +47,8 @@ public static class Game
         Engine.Quit();
     }
 
-    /// <summary>Carries out one typed command and says what came of it.</summary>
+    /// <summary>Carries out one typed command (its verb, a name, and the rest of the line) and
+    /// says what came of it.</summary>
     public static string Command(params string[] words)
     {
         switch (words[0])
@@ -55,39 +56,36 @@ public static class Game
             case "look": return Look();
             case "wait": Run((int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) * 60)); return "";
             case "resize":
-                string[] size = words.Skip(1).SelectMany(w => w.Split(' ')).ToArray();
-                Screen.SetResolution(int.Parse(size[0]), int.Parse(size[1]), false);
+                Screen.SetResolution(int.Parse(words[1]), int.Parse(words[2]), false);
                 Run(1);
                 return "";
             case "key":
-                string[] key = words[1].Split(' ');
-                int frames = words.Length > 2 ? int.Parse(words[2]) : key.Length > 1 ? int.Parse(key[1]) : 1;
-                KeyCode code = Enum.Parse<KeyCode>(key[0], true);
+                KeyCode code = Enum.Parse<KeyCode>(words[1], true);
                 Engine.KeyDown(code);
-                Run(frames);
+                Run(words.Length > 2 ? int.Parse(words[2]) : 1);
                 Engine.KeyUp(code);
                 Run(1);
                 return "";
         }
-        string[] rest = words.Length > 2 ? new[] { words[1], words[2] } : words[1].Split(' ', 2);
-        GameObject target = GameObject.Find(rest[0]);
-        if (target == null) return "nothing named " + rest[0] + " is there\n";
-        if (!Shown(target)) return rest[0] + " is not on the screen\n";
+        string name = words[1];
+        GameObject target = GameObject.Find(name);
+        if (target == null) return "nothing named " + name + " is there\n";
+        if (!Shown(target)) return name + " is not on the screen\n";
         switch (words[0])
         {
             case "click":
                 Button button = target.GetComponent<Button>();
-                if (button == null) return rest[0] + " is not a button\n";
-                if (!button.interactable) return rest[0] + " is not interactable\n";
+                if (button == null) return name + " is not a button\n";
+                if (!button.interactable) return name + " is not interactable\n";
                 button.onClick.Invoke();
                 break;
             case "slide":
-                target.GetComponent<Slider>().value = float.Parse(rest[1], CultureInfo.InvariantCulture);
+                target.GetComponent<Slider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
                 break;
             case "type":
                 InputField field = target.GetComponent<InputField>();
                 EventSystem.current.SetSelectedGameObject(target);
-                field.text = rest.Length > 1 ? rest[1] : "";
+                field.text = words.Length > 2 ? words[2] : "";
                 field.onEndEdit.Invoke(field.text);
                 break;
             default:
