@@ -56,7 +56,7 @@ static class Play
     /// <summary>Starts a game from the main menu, in single player when asked (player 1 begins).</summary>
     public static void QuickStart(bool singlePlayer = false, int planets = 0)
     {
-        Do("click", "LevelSelectButton");
+        if (CanvasOn("MainMenu")) Do("click", "LevelSelectButton");
         Do("click", singlePlayer ? "SinglePlayerButton" : "MultiPlayerButton");
         if (planets > 0) Do("slide", "NumberOfPlanets", planets.ToString());
         Do("click", "PlayButton");
