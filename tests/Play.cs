@@ -65,7 +65,7 @@ static class Play
 
     public static GameObject Find(string name) { return GameObject.Find(name); }
     public static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
-    public static string Text(string name) { return Get<Text>(name).text; }
+    public static string Text(string name) { return Find(name).GetComponent<Text>()?.text ?? Get<InputField>(name).text; }
     public static bool CanvasOn(string name) { return Get<Canvas>(name).enabled; }
     public static FireShell Player(string name) { return Get<FireShell>(name); }
 
