@@ -179,6 +179,7 @@ public static class GameScene
         GameObject canvas = AddCanvas("EndGameCanvas", null, true);
         EndGameMenuFunctions functions = canvas.AddComponent<EndGameMenuFunctions>();
         HSController scores = canvas.AddComponent<HSController>();
+        canvas.AddComponent<MD5Test>();
         GameObject menu = UI("EndGameMenu", canvas.transform, 600, 500);
         menu.AddComponent<Canvas>().enabled = false;
         EndGameBehaviour end = menu.AddComponent<EndGameBehaviour>();

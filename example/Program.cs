@@ -119,7 +119,10 @@ public static class Game
         foreach (Transform t in Engine.Roots.SelectMany(Tree).Where(t => t.gameObject.activeInHierarchy && Shown(t.gameObject)))
         {
             GameObject go = t.gameObject;
-            if (go.GetComponent<Canvas>() != null) s.AppendLine("[" + go.name + "]");
+            if (go.GetComponent<Canvas>() != null)
+                s.AppendLine("[" + go.name + "]" + (t.localPosition == Vector3.zero || t.parent == null ? "" : " at " + t.localPosition));
+            else if (t is RectTransform && t.childCount > 0 && go.GetComponent<Graphic>() == null && go.GetComponent<Selectable>() == null)
+                s.AppendLine("  panel " + go.name + " at " + t.localPosition);
             Text text = go.GetComponent<Text>();
             RawImage raw = go.GetComponent<RawImage>();
             Image image = go.GetComponent<Image>();
@@ -135,7 +138,8 @@ public static class Game
             if (raw != null && raw.enabled)
                 s.AppendLine("  " + go.name + " shows " + raw.texture.name + " uv " + raw.uvRect);
             if (image != null && image.enabled && image.sprite != null && go.GetComponent<Selectable>() == null && t.parent.GetComponent<Selectable>() == null)
-                s.AppendLine("  image " + go.name + " at " + t.localPosition + Turn(t) + (image.color.Equals(Color.white) ? "" : " " + image.color));
+                s.AppendLine("  image " + go.name + " at " + t.localPosition + Turn(t) + (image.color.Equals(Color.white) ? "" : " " + image.color)
+                    + (((RectTransform)t).anchorMin == new Vector2(0.5f, 0.5f) ? "" : " anchored at " + ((RectTransform)t).anchorMin));
             if (sprite != null && sprite.enabled && sprite.sprite != null)
                 s.AppendLine("sprite " + go.name + " (" + sprite.sprite.name + ") at " + t.position + Turn(t)
                     + (t.lossyScale.x != 1f ? " size " + t.lossyScale.x.ToString("0.00", CultureInfo.InvariantCulture) : ""));
