@@ -169,15 +169,13 @@ namespace UnityEngine
             return true;
         }
 
-        internal static void Send(GameObject go, string name, object arg, bool broadcast)
+        internal static void Broadcast(GameObject go, string name, object arg)
         {
-            IEnumerable<GameObject> targets = broadcast
-                ? go.transform.Tree().Select(t => t.gameObject).Where(g => g.activeInHierarchy)
-                : new[] { go };
+            IEnumerable<GameObject> targets = go.transform.Tree().Select(t => t.gameObject).Where(g => g.activeInHierarchy);
             bool received = false;
             foreach (MonoBehaviour b in targets.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
                 received |= arg == null ? Call(b, name) : Call(b, name, arg);
-            if (!received) Debug.LogError((broadcast ? "BroadcastMessage " : "SendMessage ") + name + " has no receiver!");
+            if (!received) Debug.LogError("BroadcastMessage " + name + " has no receiver!");
         }
 
         internal static void QueueInvoke(MonoBehaviour owner, string method, float time)

@@ -57,15 +57,7 @@ namespace UnityEngine
         public int layer { get; set; }
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] components)
-        {
-            this.name = name;
-            transform = new Transform();
-            Attach(transform);
-            inScene = true;
-            Engine.roots.Add(this);
-            foreach (Type t in components) AddComponent(t);
-        }
+        public GameObject(string name) : this(name, true) { }
         internal GameObject(string name, bool inScene)
         {
             this.name = name;
@@ -117,8 +109,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() { return transform.FindAllInChildren<T>(); }
         public T GetComponentInParent<T>() { return transform.FindInParent<T>(); }
 
-        public void SendMessage(string methodName, object value = null) { Engine.Send(this, methodName, value, false); }
-        public void BroadcastMessage(string methodName, object parameter = null) { Engine.Send(this, methodName, parameter, true); }
+        public void BroadcastMessage(string methodName, object parameter = null) { Engine.Broadcast(this, methodName, parameter); }
 
         public static GameObject Find(string name)
         {
@@ -143,8 +134,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return owner.transform.FindInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return owner.transform.FindAllInChildren<T>(); }
         public T GetComponentInParent<T>() { return owner.transform.FindInParent<T>(); }
-        public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
-        public void BroadcastMessage(string methodName, object parameter = null) { owner.BroadcastMessage(methodName, parameter); }
     }
 
     public class Behaviour : Component

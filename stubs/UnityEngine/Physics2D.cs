@@ -104,7 +104,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public GameObject gameObject { get { return collider.gameObject; } }
     }
 
     public struct RaycastHit2D
@@ -112,7 +111,6 @@ namespace UnityEngine
         public Vector2 point;
         public float distance;
         public Collider2D collider;
-        public static implicit operator bool(RaycastHit2D hit) { return !Object.IsNull(hit.collider); }
     }
 
     public static class Physics2D

@@ -104,7 +104,6 @@ namespace UnityEngine
         bool entered, exited;
 
         public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
 
         void Update()
         {
@@ -146,7 +145,6 @@ namespace UnityEngine
         public void Play() { playing = true; paused = false; }
         public void Pause() { paused = true; }
         public void UnPause() { paused = false; }
-        public void Stop() { playing = false; }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
 
         void Awake()
