@@ -147,6 +147,7 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
+            contacts.RemoveWhere(pair => pair.Item1.destroyed || pair.Item2.destroyed);
             List<Collider2D> colliders = Active<Collider2D>();
             List<PointEffector2D> effectors = Active<PointEffector2D>();
             foreach (Rigidbody2D body in Active<Rigidbody2D>())
