@@ -80,10 +80,13 @@ public static class Game
                 button.onClick.Invoke();
                 break;
             case "slide":
-                target.GetComponent<Slider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
+                Slider slider = target.GetComponent<Slider>();
+                if (slider == null) return name + " is not a slider\n";
+                slider.value = float.Parse(words[2], CultureInfo.InvariantCulture);
                 break;
             case "type":
                 InputField field = target.GetComponent<InputField>();
+                if (field == null) return name + " is not a field\n";
                 EventSystem.current.SetSelectedGameObject(target);
                 field.text = words.Length > 2 ? words[2] : "";
                 field.onEndEdit.Invoke(field.text);
