@@ -203,6 +203,8 @@ public class MenuTests
     {
         Fresh();
         SlidingSpriteBackground sliding = Get<SlidingSpriteBackground>("MenuBackground");
+        Assert.Equal(0.05f, sliding.slidingSpeedX, 5);
+        Assert.Equal(-0.405f, Get<Slider>("SpeedY").value, 3);
         Do("slide", "SpeedX", "0.02");
         Assert.Equal(0f, sliding.slidingSpeedX);
         Do("slide", "SpeedX", "-0.5");
@@ -212,5 +214,14 @@ public class MenuTests
         Do("slide", "SpeedY", "1");
         Assert.Equal(Mathf.Exp(1) / 30, sliding.slidingSpeedY, 5);
         Assert.Equal(sliding.slidingSpeedY, PlayerPrefs.GetFloat("SlidingSpeedY"));
+
+        Do("slide", "SpeedX", "2");
+        Do("slide", "SpeedY", "-1.5");
+        Restart();
+        sliding = Get<SlidingSpriteBackground>("MenuBackground");
+        Assert.Equal(2f, Get<Slider>("SpeedX").value, 4);
+        Assert.Equal(-1.5f, Get<Slider>("SpeedY").value, 4);
+        Assert.Equal(Mathf.Exp(2) / 30, sliding.slidingSpeedX, 5);
+        Assert.Equal(-Mathf.Exp(1.5f) / 30, PlayerPrefs.GetFloat("SlidingSpeedY"), 5);
     }
 }
