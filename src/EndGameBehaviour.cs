@@ -33,11 +33,11 @@ public class EndGameBehaviour : MonoBehaviour {
 
         canvas = GetComponent<Canvas>();
 
-        // One slot beyond the shown rows holds the new score while sorting.
+        // Slot 0, before the shown rows, holds the new score while sorting.
         scoreTable = new int[scoreTableLength + 1];
         for (int i = 0; i < scoreTableLength; i++)
         {
-            scoreTable[i] = PlayerPrefs.GetInt("NewScoreTable" + i, 0);
+            scoreTable[i + 1] = PlayerPrefs.GetInt("NewScoreTable" + i, 0);
         }
 
         if (Application.platform == RuntimePlatform.Android)
@@ -77,9 +77,9 @@ public class EndGameBehaviour : MonoBehaviour {
 
     void Appear(float score)
     {
-        // The ascending sort puts the lowest of n + 1 scores at index 0, where it drops off. [100,
-        // 50, 20] plus 70 sorts to [20, 50, 70, 100] and saves 100, 70, 50.
-        scoreTable[scoreTableLength] = Mathf.RoundToInt(score);
+        // The ascending sort puts the lowest of n + 1 scores at index 0, where it drops off and the
+        // next score goes. [100, 50, 20] plus 70 sorts to [20, 50, 70, 100] and saves 100, 70, 50.
+        scoreTable[0] = Mathf.RoundToInt(score);
         System.Array.Sort(scoreTable);
 
         for (int i = 0; i < scoreTableLength; i++)

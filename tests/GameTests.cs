@@ -237,6 +237,9 @@ public class GameTests
         Assert.Equal(new[] { "0,100", "0,070", "0,050", "0,020", "0,000" }, After(-5f));
         Assert.Equal(new[] { "1,235", "0,100", "0,070", "0,050", "0,020" }, After(1234.6f));
         Assert.Equal(new[] { 1235, 100, 70, 50, 20 }, Enumerable.Range(0, 5).Select(i => PlayerPrefs.GetInt("NewScoreTable" + i)));
+        // A second end in the same scene keeps the top score.
+        Find("EndGameMenu").BroadcastMessage("Appear", 10f);
+        Assert.Equal(new[] { 1235, 100, 70, 50, 20 }, Enumerable.Range(0, 5).Select(i => PlayerPrefs.GetInt("NewScoreTable" + i)));
     }
 
     [Fact]
