@@ -19,6 +19,7 @@ public class OptionsMenuButtons : MonoBehaviour {
 		scale = (int) volumeSlider.maxValue;
 
 		qualityLevel = PlayerPrefs.GetInt ("QualityLevel", QualitySettings.GetQualityLevel());
+		QualitySettings.SetQualityLevel (qualityLevel);
 		qualityLevelText.text = QualitySettings.names[qualityLevel];
 
 		AudioListener.volume = PlayerPrefs.GetFloat("MasterVolume", 0.4f);

@@ -73,6 +73,7 @@ public class MenuTests
 
         Restart();
         Assert.Equal(quality, Text("QualityText"));
+        Assert.Equal(quality, QualitySettings.names[QualitySettings.GetQualityLevel()]);
         Assert.Equal(15f, Get<Slider>("Volume").value);
         Assert.Equal(0.5f, AudioListener.volume);
         Assert.Equal("x1.50", Text("GameSpeedText"));

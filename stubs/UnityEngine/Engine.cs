@@ -36,6 +36,7 @@ namespace UnityEngine
             sceneToLoad = null; quitRequested = false; fixedTime = 0f;
             Time.Reset();
             Input.Reset();
+            QualitySettings.Reset();
             Physics2D.contacts.Clear();
             EventSystems.EventSystem.current = null;
         }

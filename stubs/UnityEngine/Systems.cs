@@ -89,6 +89,7 @@ namespace UnityEngine
         public static string[] names { get; } = { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
         public static int GetQualityLevel() { return level; }
         public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { level = index; }
+        internal static void Reset() { level = 3; }
     }
 
     public static class AudioListener
