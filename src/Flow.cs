@@ -25,22 +25,6 @@ public class Flow : MonoBehaviour {
     private Resolution res;
     void Start()
     {
-        // Base tile sizes come from the background texture and are divided by the repeat count, so
-        // more repeats give smaller offset steps.
-        offsetScaleStartX = menuBackground.GetComponent<RawImage>().texture.width;
-        offsetScaleStartY = menuBackground.GetComponent<RawImage>().texture.height;
-        offsetScaleX = offsetScaleStartX/menuSliding.repeat;
-        offsetScaleY = offsetScaleStartY / menuSliding.repeat;
-        res = Screen.currentResolution;
-        MenuFunctionality.isPaused = true;
-        spawnRectangle = spawnThis.GetComponent<RectTransform>();
-        // spawnThis is dereferenced on the line before this check, so a null reference throws
-        // before Destroy runs.
-        if (spawnThis == null)
-        {
-            Destroy(this);
-        }
-
         if (menuBackground == null && gameObject.name == "MenuBackground")
         {
             menuBackground = gameObject;
@@ -53,12 +37,26 @@ public class Flow : MonoBehaviour {
         {
             menuRectangle = menuBackground.GetComponent<RectTransform>();
         }
+        // Base tile sizes come from the background texture and are divided by the repeat count, so
+        // more repeats give smaller offset steps.
+        offsetScaleStartX = menuBackground.GetComponent<RawImage>().texture.width;
+        offsetScaleStartY = menuBackground.GetComponent<RawImage>().texture.height;
+        offsetScaleX = offsetScaleStartX/menuSliding.repeat;
+        offsetScaleY = offsetScaleStartY / menuSliding.repeat;
+        res = Screen.currentResolution;
+        MenuFunctionality.isPaused = true;
+        if (spawnThis == null)
+        {
+            Destroy(this);
+            return;
+        }
+        spawnRectangle = spawnThis.GetComponent<RectTransform>();
+
         // The first decoration spawns after three unscaled seconds.
         timer = 3f;
 
-        // Integer division: height/width is 1 only when both are equal and never above 1 unless
-        // height is at least twice the width, so this branch needs a very tall screen.
-        if ((Screen.currentResolution.height/Screen.currentResolution.width) > 1)
+        // A screen taller than it is wide stretches the Y offset, any other the X offset.
+        if (((float)Screen.currentResolution.height/Screen.currentResolution.width) > 1)
         {
             offsetScaleY = offsetScaleY * Screen.currentResolution.height / Screen.currentResolution.width;
 
@@ -77,7 +75,7 @@ public class Flow : MonoBehaviour {
         {
             offsetScaleX = offsetScaleStartX / menuSliding.repeat;
             offsetScaleY = offsetScaleStartY / menuSliding.repeat; 
-            if ((Screen.currentResolution.height / Screen.currentResolution.width) > 1)
+            if (((float)Screen.currentResolution.height / Screen.currentResolution.width) > 1)
             {
                 offsetScaleY = offsetScaleY * Screen.currentResolution.height / Screen.currentResolution.width;
 

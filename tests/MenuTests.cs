@@ -123,11 +123,17 @@ public class MenuTests
         Fresh();
         Assert.Equal(3f, Get<Slider>("Repeat").value);
         Assert.Equal(3f, PlayerPrefs.GetFloat("Repeat"));
+        // A Flow with no background set finds the one named MenuBackground.
+        Flow unset = new GameObject("Spawner").AddComponent<Flow>();
+        unset.spawnThis = Get<Flow>("MenuBackground").spawnThis;
+        unset.menuSliding = Get<SlidingSpriteBackground>("MenuBackground");
         RawImage background = Get<RawImage>("MenuBackground");
         Assert.Equal(1280f / 512 * 3, background.uvRect.width, 3);
         float x = background.uvRect.x;
         Wait(12);
         Assert.True(background.uvRect.x > x);
+        Assert.Same(Find("MenuBackground"), unset.menuBackground);
+        Assert.True(unset.transform.childCount > 0);
         Transform[] decorations = Decorations();
         Assert.Contains(decorations, d => d.name == "Comet(Clone)");
         Assert.Contains(decorations, d => d.name == "Asteroid(Clone)");
