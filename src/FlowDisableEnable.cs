@@ -13,10 +13,11 @@ public class FlowDisableEnable : MonoBehaviour {
     private int check;
 	// Use this for initialization
 	void Start () {
-		// With no Flow assigned only Update is disabled; Start still goes on to use flow below.
+		// With no Flow assigned the toggle disables itself and stops here.
 		if (flow == null)
         {
             enabled = false;
+            return;
         }
         if (checkBox == null)
         {

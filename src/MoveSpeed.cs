@@ -19,15 +19,15 @@ public class MoveSpeed : MonoBehaviour {
         }
     
 
-        // Zero in the inspector means derive it from the background: speed × texture width ÷
-        // repeat, negated. For example 0.1 × 1024 ÷ 4 gives -25.6 per second.
+        // Zero in the inspector means derive it from the background: speed × texture width (height
+        // for Y) ÷ repeat, negated. For example 0.1 × 1024 ÷ 4 gives -25.6 per second.
         if (movementX == 0)
         {
             movementX = (-menuBackground.slidingSpeedX * menuBackground.backgroundRenderer.texture.width) / (menuBackground.repeat);
         }
         if (movementY == 0)
         {
-            movementY = (-menuBackground.slidingSpeedY * menuBackground.backgroundRenderer.texture.width) / (menuBackground.repeat);
+            movementY = (-menuBackground.slidingSpeedY * menuBackground.backgroundRenderer.texture.height) / (menuBackground.repeat);
         }
     }
 	
@@ -39,7 +39,7 @@ public class MoveSpeed : MonoBehaviour {
         if (MenuFunctionality.isPaused)
         {
             movementX = (-menuBackground.slidingSpeedX * menuBackground.backgroundRenderer.texture.width) / (menuBackground.repeat);
-            movementY = (-menuBackground.slidingSpeedY * menuBackground.backgroundRenderer.texture.width) / (menuBackground.repeat);
+            movementY = (-menuBackground.slidingSpeedY * menuBackground.backgroundRenderer.texture.height) / (menuBackground.repeat);
 
             moveByX = movementX * Time.unscaledDeltaTime;
             moveByY = movementY * Time.unscaledDeltaTime;

@@ -118,6 +118,11 @@ public class PipImageChanger : MonoBehaviour {
                 timer = 0.0f;
             }
 
+            // The last tint fades out with the timer.
+            Color fading = pipImage.color;
+            fading.a = Mathf.Min(fading.a, timer);
+            pipImage.color = fading;
+
             // Swap to the empty sprite only after the fade-out has finished.
             if (timer <= 0.0f)
             {

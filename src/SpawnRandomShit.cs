@@ -31,12 +31,12 @@ public class SpawnRandomShit : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        spawnRectangle = spawnThis.GetComponent<RectTransform>();
-
         if (spawnThis == null)
         {
             Destroy(this);
+            return;
         }
+        spawnRectangle = spawnThis.GetComponent<RectTransform>();
 
         if (menuBackground == null && gameObject.name == "MenuBackground")
         {
