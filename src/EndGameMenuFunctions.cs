@@ -80,13 +80,12 @@ public class EndGameMenuFunctions : MonoBehaviour {
             Input.GetKeyDown(KeyCode.Joystick1Button7) ||
             Input.GetKeyDown(KeyCode.Joystick2Button7))
         {
-            bool input = EventSystem.current.currentSelectedGameObject != null && 
+            bool inputFieldSelected = EventSystem.current.currentSelectedGameObject != null && 
                         EventSystem.current.currentSelectedGameObject.GetComponent<InputField>() != null;
 
-            bool kek = MenuFunctionality.escapedOnInputField;
             // Hide if no input field has focus, or if the field already saw an escape. Selecting a
             // field clears that flag, so the first Escape in a field leaves the panel alone.
-            if ((input && kek) || !input)
+            if ((inputFieldSelected && MenuFunctionality.escapedOnInputField) || !inputFieldSelected)
             {
                 egCanvas.enabled = false;
             }

@@ -20,10 +20,10 @@ public class FireShell : MonoBehaviour
 
     private float timerStart;
     private float timer;
-    private int i;
-    private int j;
+    private int deathFrame;
+    private int idleFrame;
     private int updateCounter;
-    private int f;
+    private int fireFrame;
     private int animCheck;
 
     public SpriteRenderer firingAnimator;
@@ -58,11 +58,11 @@ public class FireShell : MonoBehaviour
 
         if (this.playerTurn == this.gameObject.name)
         {
-            this.f = this.firingAnimLoop;
+            this.fireFrame = this.firingAnimLoop;
         }
         else
         {
-            this.f = fireAnim.Length+1;
+            this.fireFrame = fireAnim.Length+1;
         }
 
         sr = GetComponent<SpriteRenderer>();
@@ -174,19 +174,19 @@ public class FireShell : MonoBehaviour
 
                         this.bulletExists = true;
 
-                        this.f = 0;
+                        this.fireFrame = 0;
 
                         this.Invoke("GenerateBullet", delayFire);
                     }
 
                     //Animation Idle
-                    if ((!this.isHitByBullet) && (this.j < this.idleAnim.Length) && this.updateCounter > this.animationTimer)
+                    if ((!this.isHitByBullet) && (this.idleFrame < this.idleAnim.Length) && this.updateCounter > this.animationTimer)
                     {
-                        sr.sprite = this.idleAnim[j];
-                        this.j++;
-                        if (this.j == this.idleAnim.Length)
+                        sr.sprite = this.idleAnim[idleFrame];
+                        this.idleFrame++;
+                        if (this.idleFrame == this.idleAnim.Length)
                         {
-                            this.j = 0;
+                            this.idleFrame = 0;
                         }
                         this.updateCounter = 0;
                     }
@@ -211,32 +211,32 @@ public class FireShell : MonoBehaviour
             //Animation Firing
             if (this.bulletExists)
             {
-                if ((!this.firingCheck) && f <= this.firingAnimLoop)
+                if ((!this.firingCheck) && fireFrame <= this.firingAnimLoop)
                 {
                     this.animCheck = 0;
 
-                    firingAnimator.sprite = this.fireAnim[f];
+                    firingAnimator.sprite = this.fireAnim[fireFrame];
 
-                    f++;
+                    fireFrame++;
 
-                    if (f > this.firingAnimLoop)
+                    if (fireFrame > this.firingAnimLoop)
                     {
                         if (this.firingCheck)
                         {
-                            f = this.firingAnimLoop;
+                            fireFrame = this.firingAnimLoop;
                         }
                         else
                         {
-                            f = 0;
+                            fireFrame = 0;
                         }
                     }
                 }
-                else if (this.firingCheck && this.f < fireAnim.Length)
+                else if (this.firingCheck && this.fireFrame < fireAnim.Length)
                 {
                     this.animCheck = 0;
-                    firingAnimator.sprite = this.fireAnim[f];
-                    this.f++;
-                    if (this.f == this.fireAnim.Length)
+                    firingAnimator.sprite = this.fireAnim[fireFrame];
+                    this.fireFrame++;
+                    if (this.fireFrame == this.fireAnim.Length)
                     {
                         this.firingCheck = false;
                         firingAnimator.sprite = null;
@@ -249,19 +249,18 @@ public class FireShell : MonoBehaviour
             }
 
             //Animation Death
-            if (this.isHitByBullet && i < this.deathAnim.Length)
+            if (this.isHitByBullet && deathFrame < this.deathAnim.Length)
             {
                 this.animCheck = 0;
-                sr.sprite = deathAnim[i];
+                sr.sprite = deathAnim[deathFrame];
 
-                i++;
+                deathFrame++;
 
-                if (i == this.deathAnim.Length)
+                if (deathFrame == this.deathAnim.Length)
                 {
                     Destroy(this.gameObject);
 
-                    GameObject suicide = GameObject.Find("EndGameMenu");
-                    suicide.BroadcastMessage("Appear", distanceTravelled);
+                    GameObject.Find("EndGameMenu").BroadcastMessage("Appear", distanceTravelled);
                 }
 
             }
@@ -282,7 +281,7 @@ public class FireShell : MonoBehaviour
     {
         Vector3 bulletSpawn = transform.position + transform.up * distance;
         Quaternion bulletAngle = transform.rotation;
-        GameObject bulletTemp = (GameObject)Instantiate(this.bullet, bulletSpawn, bulletAngle);
+        GameObject bulletTemp = Instantiate(this.bullet, bulletSpawn, bulletAngle);
 
         Rigidbody2D rb = bulletTemp.GetComponent<Rigidbody2D>();
         rb.velocity = bulletTemp.transform.up * this.speed;
@@ -291,7 +290,7 @@ public class FireShell : MonoBehaviour
 
         this.firingCheck = true;
         this.animCheck = this.firingAnimTimer;
-        this.f = this.firingAnimLoop;
+        this.fireFrame = this.firingAnimLoop;
     }
 
     public void SpeedDown()

@@ -143,8 +143,7 @@ public class PipImageChanger : MonoBehaviour {
     {
         // Width = (cam x × widthMult + cam width) × screen width. With x 0.05, width 0.3,
         // widthMult 2 on 1920 px: (0.1 + 0.3) × 1920 = 768. The height works the same way.
-        Vector2 RectMove = new Vector2((bulletCam.rect.position.x * widthMult + bulletCam.rect.width) * screenSize.x, ((bulletCam.rect.position.y * heightMult) + bulletCam.rect.height) * screenSize.y);
-        pipRect.sizeDelta = RectMove;
+        pipRect.sizeDelta = new Vector2((bulletCam.rect.position.x * widthMult + bulletCam.rect.width) * screenSize.x, ((bulletCam.rect.position.y * heightMult) + bulletCam.rect.height) * screenSize.y);
         oldScreenSize = screenSize;
     }
 }
