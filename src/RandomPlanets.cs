@@ -53,10 +53,10 @@ public class RandomPlanets : MonoBehaviour {
     public void GeneratePlanets()
     {
         //Our destruction method;
-        GameObject b;
-        while ((b = GameObject.Find("Planet")) != null)
+        GameObject oldPlanet;
+        while ((oldPlanet = GameObject.Find("Planet")) != null)
         {
-            DestroyImmediate(b);
+            DestroyImmediate(oldPlanet);
         }
 
         System.Random numGenerator = new System.Random();
@@ -92,8 +92,8 @@ public class RandomPlanets : MonoBehaviour {
 
             //Unity has no issue with my numbers being over 1. Or being negative.
             //If the last thing I need to do is contain that, then great!
-            float xPos = numGenerator.Next(15, 86) / (float)100;
-            float yPos = numGenerator.Next(15, 86) / (float)100;
+            float xPos = numGenerator.Next(15, 86) / 100f;
+            float yPos = numGenerator.Next(15, 86) / 100f;
 
             //Cast the float value and ignore the decimals.
             //86 in particular so that my Random margins are a bit wider.
@@ -101,12 +101,12 @@ public class RandomPlanets : MonoBehaviour {
             //(0, 51) would also have a whole 0 (%0) and a whole 50 (%50). So, I need to get the //100 after I get the number
             //to bypass this. |
 
-            Vector3 ViewportPosition = Camera.main.ViewportToWorldPoint(new Vector3(xPos, yPos, 10));
-            size = numGenerator.Next(this.minPlanetSize, this.maxPlanetSize + 1) / (float)100;
+            Vector3 worldPosition = Camera.main.ViewportToWorldPoint(new Vector3(xPos, yPos, 10));
+            size = numGenerator.Next(this.minPlanetSize, this.maxPlanetSize + 1) / 100f;
 
             sr = this.planet.GetComponentInChildren<SpriteRenderer>();
 
-            Vector2 planetPos = new Vector2(ViewportPosition.x, ViewportPosition.y);
+            Vector2 planetPos = new Vector2(worldPosition.x, worldPosition.y);
             float circleRadius = sr.sprite.bounds.extents.x * size;
 
             bool positionFound = true;
@@ -133,7 +133,7 @@ public class RandomPlanets : MonoBehaviour {
             }
             if (positionFound)
             {
-                planetTemp = (GameObject)Instantiate(this.planet, ViewportPosition, this.planet.transform.rotation);
+                planetTemp = Instantiate(this.planet, worldPosition, this.planet.transform.rotation);
                 planetTemp.transform.rotation = Quaternion.Euler(0, 0, numGenerator.Next(0, 360));
 
                 planetTemp.name = "Planet";
@@ -165,10 +165,10 @@ public class RandomPlanets : MonoBehaviour {
         scorchDistance = scorchMark.sprite.bounds.extents.x * scorchMark.transform.localScale.x;
 
         //Our destruction method;
-        GameObject b;
-        while ((b = GameObject.Find("Planet")) != null)
+        GameObject oldPlanet;
+        while ((oldPlanet = GameObject.Find("Planet")) != null)
         {
-            DestroyImmediate(b);
+            DestroyImmediate(oldPlanet);
         }
 
         System.Random numGenerator = new System.Random();
@@ -202,15 +202,15 @@ public class RandomPlanets : MonoBehaviour {
                 break;
             }
 
-            float xPos = numGenerator.Next(10, (90 + 1)) / (float)100;
-            float yPos = numGenerator.Next(10, (90 + 1)) / (float)100;
+            float xPos = numGenerator.Next(10, (90 + 1)) / 100f;
+            float yPos = numGenerator.Next(10, (90 + 1)) / 100f;
 
-            Vector3 ViewportPosition = Camera.main.ViewportToWorldPoint(new Vector3(xPos, yPos, 10));
-            size = numGenerator.Next(this.minPlanetSize, this.maxPlanetSize + 1) / (float)100;
+            Vector3 worldPosition = Camera.main.ViewportToWorldPoint(new Vector3(xPos, yPos, 10));
+            size = numGenerator.Next(this.minPlanetSize, this.maxPlanetSize + 1) / 100f;
 
             sr = this.planet.GetComponentInChildren<SpriteRenderer>();
 
-            Vector2 planetPos = new Vector2(ViewportPosition.x, ViewportPosition.y);
+            Vector2 planetPos = new Vector2(worldPosition.x, worldPosition.y);
             float circleRadius = (sr.sprite.bounds.extents.x * size) + scorchDistance;
 
             bool positionFound = true;
@@ -238,7 +238,7 @@ public class RandomPlanets : MonoBehaviour {
             }
             if (positionFound)
             {
-                planetTemp = (GameObject)Instantiate(this.planet, ViewportPosition, this.planet.transform.rotation);
+                planetTemp = Instantiate(this.planet, worldPosition, this.planet.transform.rotation);
                 planetTemp.transform.rotation = Quaternion.Euler(0, 0, numGenerator.Next(0, 360));
 
                 planetTemp.name = "Planet";
@@ -259,7 +259,7 @@ public class RandomPlanets : MonoBehaviour {
 
         int firstPlayer = 1;
 
-        if (MenuFunctionality.singlePlayer.Equals(true))
+        if (MenuFunctionality.singlePlayer)
         {
             firstPlayer = 1;
         }
@@ -277,12 +277,12 @@ public class RandomPlanets : MonoBehaviour {
 
     public void GeneratePlayers()
     {
-        Vector3 ViewportPosition = Camera.main.ViewportToWorldPoint(new Vector3(0.1f, 0.5f, 10));
-        playerOne = (GameObject)Instantiate(this.player1, ViewportPosition, this.player1.transform.rotation);
+        Vector3 worldPosition = Camera.main.ViewportToWorldPoint(new Vector3(0.1f, 0.5f, 10));
+        playerOne = Instantiate(this.player1, worldPosition, this.player1.transform.rotation);
         playerOne.name = "1";
 
-        ViewportPosition = Camera.main.ViewportToWorldPoint(new Vector3(0.9f, 0.5f, 10));
-        playerTwo = (GameObject)Instantiate(this.player2, ViewportPosition, this.player2.transform.rotation);
+        worldPosition = Camera.main.ViewportToWorldPoint(new Vector3(0.9f, 0.5f, 10));
+        playerTwo = Instantiate(this.player2, worldPosition, this.player2.transform.rotation);
         playerTwo.name = "2";
     }
 
