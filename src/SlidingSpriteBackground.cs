@@ -14,7 +14,7 @@ public class SlidingSpriteBackground : MonoBehaviour {
     private float moveByX;
     private float moveByY;
     private Resolution res;
-    private Sprite useThis;
+    private Sprite background;
     private float oldRep;
     private float horizontalTiles;
     private float verticalTiles;
@@ -29,17 +29,16 @@ public class SlidingSpriteBackground : MonoBehaviour {
         int backgrId = PlayerPrefs.GetInt("BackgroundNumber", 0);
         res = Screen.currentResolution;
         // A saved index beyond the array length throws here.
-        useThis = backgrounds[backgrId];
+        background = backgrounds[backgrId];
 
         // Tile count equals screen pixels over texture pixels times repeat, e.g. a 1920 wide
         // screen, a 512 texture and repeat 3 give 11.25 tiles.
-        horizontalTiles = (float)Screen.width / (float)useThis.texture.width;
-        verticalTiles = (float)Screen.height / (float)useThis.texture.height;
+        horizontalTiles = (float)Screen.width / background.texture.width;
+        verticalTiles = (float)Screen.height / background.texture.height;
         verticalTiles = verticalTiles * repeat;
-        backgroundRenderer.texture = (Texture)useThis.texture;
+        backgroundRenderer.texture = background.texture;
         horizontalTiles = horizontalTiles * repeat;
-        Rect rec = new Rect(0, 0, horizontalTiles, verticalTiles);
-        backgroundRenderer.uvRect = rec;
+        backgroundRenderer.uvRect = new Rect(0, 0, horizontalTiles, verticalTiles);
         oldRep = repeat;
     }
 
@@ -56,10 +55,10 @@ public class SlidingSpriteBackground : MonoBehaviour {
             // to uvRect on the following frame.
             if (res.height != Screen.currentResolution.height || res.width != Screen.currentResolution.width || oldRep != repeat)
             {
-                horizontalTiles = (float)Screen.width / (float)useThis.texture.width;
-                verticalTiles = (float)Screen.height / (float)useThis.texture.height;
+                horizontalTiles = (float)Screen.width / background.texture.width;
+                verticalTiles = (float)Screen.height / background.texture.height;
                 verticalTiles = verticalTiles * repeat;
-                backgroundRenderer.texture = (Texture)useThis.texture;
+                backgroundRenderer.texture = background.texture;
                 horizontalTiles = horizontalTiles * repeat;
                 oldRep = repeat;
             }
@@ -70,9 +69,9 @@ public class SlidingSpriteBackground : MonoBehaviour {
         repeat = slider.value;
         PlayerPrefs.SetFloat("Repeat", repeat);
     }
-    public void SetSpeedX(Slider SSX )
+    public void SetSpeedX(Slider slider)
     {
-        float val = SSX.value;        
+        float val = slider.value;        
         // Slider values within ±0.03 snap to zero; outside that the speed grows exponentially,
         // e.g. 1 gives e/30, about 0.09 UV per second.
         if (val > 0.03f) {
@@ -89,9 +88,9 @@ public class SlidingSpriteBackground : MonoBehaviour {
         slidingSpeedX = slidingSpeedX / 30f;
         PlayerPrefs.SetFloat("SlidingSpeedX", slidingSpeedX);
     }
-    public void SetSpeedY(Slider SSY)
+    public void SetSpeedY(Slider slider)
     {
-        float val = SSY.value;
+        float val = slider.value;
         if (val > 0.03f)
         {
             slidingSpeedY = Mathf.Exp(val);
@@ -107,10 +106,10 @@ public class SlidingSpriteBackground : MonoBehaviour {
         slidingSpeedY = slidingSpeedY / 30f;
         PlayerPrefs.SetFloat("SlidingSpeedY", slidingSpeedY);
     }
-    public void SetBackground(Slider num)
+    public void SetBackground(Slider slider)
     {
-        useThis = backgrounds[(int)num.value];
-        backgroundRenderer.texture = (Texture)useThis.texture;
-        PlayerPrefs.SetInt("BackgroundNumber", (int)num.value);
+        background = backgrounds[(int)slider.value];
+        backgroundRenderer.texture = background.texture;
+        PlayerPrefs.SetInt("BackgroundNumber", (int)slider.value);
     }
 }

@@ -70,32 +70,32 @@ public class SpawnRandomShit : MonoBehaviour {
 
                 // The distance from the centre is minSpread to maxSpread - 1 percent of the size.
                 // A width of 1000 and a roll of 30 gives 300, then a random sign.
-                float spawnHere = menuRectangle.rect.width * MenuFunctionality.rnd.Next(minSpreadX, maxSpreadX) / 100;
-                float spawnHere2 = menuRectangle.rect.height * MenuFunctionality.rnd.Next(minSpreadY, maxSpreadY) / 100;
+                float spawnX = menuRectangle.rect.width * MenuFunctionality.rnd.Next(minSpreadX, maxSpreadX) / 100;
+                float spawnY = menuRectangle.rect.height * MenuFunctionality.rnd.Next(minSpreadY, maxSpreadY) / 100;
                 if (MenuFunctionality.rnd.Next(0, 2) == 0)
                 {
-                    spawnHere = -spawnHere;
+                    spawnX = -spawnX;
                 }
                 if (MenuFunctionality.rnd.Next(0, 2) == 0)
                 {
-                    spawnHere2 = -spawnHere2;
+                    spawnY = -spawnY;
                 }
 
                 // The offsets shift the whole spawn area by that percent of the rectangle.
-                spawnHere += menuRectangle.rect.width * offsetX / 100;
-                spawnHere2 += menuRectangle.rect.height * offsetY / 100;
+                spawnX += menuRectangle.rect.width * offsetX / 100;
+                spawnY += menuRectangle.rect.height * offsetY / 100;
 
-                Vector3 spawnHereVector = menuBackground.transform.position + new Vector3(spawnHere, spawnHere2, 0);
+                Vector3 spawnPosition = menuBackground.transform.position + new Vector3(spawnX, spawnY, 0);
 
                 // The radius is half the prefab rect's width; only 2D colliders are detected.
-                Collider2D collision = Physics2D.OverlapCircle(new Vector2(spawnHereVector.x, spawnHereVector.y), spawnRectangle.rect.width / 2);
+                Collider2D collision = Physics2D.OverlapCircle(new Vector2(spawnPosition.x, spawnPosition.y), spawnRectangle.rect.width / 2);
                 // On overlap the timer stays below zero, so next frame retries at a new point.
                 if (!collision)
                 {
-                    GameObject planet = Instantiate(spawnThis, spawnHereVector, Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+                    GameObject spawnInstance = Instantiate(spawnThis, spawnPosition, Quaternion.Euler(new Vector3(0, 0, 0)));
 
                     // Parenting makes the spawned object follow the background's transform.
-                    planet.transform.SetParent(menuBackground.transform);
+                    spawnInstance.transform.SetParent(menuBackground.transform);
 
                     // The next delay is maxTime ± randomizer, so 5 ± 2 gives 3 or 7. If randomizer
                     // exceeds maxTime, the next spawn comes on the following frame.
