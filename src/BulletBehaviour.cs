@@ -20,7 +20,7 @@ public class BulletBehaviour : MonoBehaviour {
     public AudioClip hitPlanet;
     public AudioClip hitPlayer;
     float timerStart = 0.05f;
-    bool checkMe = true;
+    bool shiftTrails = true;
     public Sprite[] ShellAnimationRed;
     public Sprite[] ShellAnimationBlue;
     Sprite[] ShellAnimation;
@@ -193,7 +193,7 @@ public class BulletBehaviour : MonoBehaviour {
 
             Vector2 direction = previousPosition - currentPosition;
 
-            float angle = Mathf.Rad2Deg * Mathf.Atan2(direction.y, direction.x); ;
+            float angle = Mathf.Rad2Deg * Mathf.Atan2(direction.y, direction.x);
 
             // The heading points back toward the previous sample, so 270 degrees are subtracted to
             // face the sprite forward.
@@ -224,7 +224,7 @@ public class BulletBehaviour : MonoBehaviour {
     {
         // Runs once: older trails for this side are faded and renamed down one slot, and the
         // oldest is moved out of the lookup names.
-        if (checkMe)
+        if (shiftTrails)
         {
             if (playerTurn == "1")
             {
@@ -256,7 +256,7 @@ public class BulletBehaviour : MonoBehaviour {
                 TR2.name = "Trail13";
                 TR3.name = "Orvel";
             }
-            checkMe = false;
+            shiftTrails = false;
         }
 
     }
